@@ -21,8 +21,7 @@ namespace CONNECT_Installer_Server
             Methods.startMode(e.Args);
 
             string program = Assembly.GetExecutingAssembly().Location;
-            string installed = Path.Combine(MyOverallGlobals.defaultInstallDir, Path.GetFileName(program));
-            if (MyOverallGlobals.runas == runasTypes.Uninstall && string.Equals(Path.GetFullPath(installed), program, StringComparison.OrdinalIgnoreCase))
+            if (MyOverallGlobals.runas == runasTypes.Uninstall && string.Equals(Path.GetFullPath(Methods.installedProgram), program, StringComparison.OrdinalIgnoreCase))
             {
                 string copy = Path.Combine(Path.GetTempPath(), Path.GetFileName(program));
                 File.Copy(program, copy, true);

@@ -80,7 +80,7 @@ namespace CONNECT_Installer_Server
         private const string configFile = "CONNECT_Installer_Server.cfg";
         private const string shortcutFile = "CONNECT_Installer_Server.lnk";
 
-        private static string installedProgram
+        internal static string installedProgram
         {
             get { return Path.Combine(MyOverallGlobals.defaultInstallDir, programFile); }
         }
@@ -258,7 +258,7 @@ namespace CONNECT_Installer_Server
                     done.Add("Kept the sync folder " + MyOverallGlobals.defaultSyncDir);
                 }
 
-                if (Directory.Exists(MyOverallGlobals.defaultInstallDir) && !Directory.EnumerateFileSystemEntries(MyOverallGlobals.defaultInstallDir).Any())
+                if (!Directory.EnumerateFileSystemEntries(MyOverallGlobals.defaultInstallDir).Any())
                 {
                     Directory.Delete(MyOverallGlobals.defaultInstallDir);
                     done.Add("Removed the install folder " + MyOverallGlobals.defaultInstallDir);
