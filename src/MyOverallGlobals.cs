@@ -85,6 +85,11 @@ namespace CONNECT_Installer_Server
             get { return Path.Combine(MyOverallGlobals.defaultInstallDir, programFile); }
         }
 
+        private static string configPath
+        {
+            get { return Path.Combine(MyOverallGlobals.defaultInstallDir, configFile); }
+        }
+
         private static string shortcutPath
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), shortcutFile); }
@@ -145,9 +150,8 @@ namespace CONNECT_Installer_Server
                 File.Copy(Assembly.GetExecutingAssembly().Location, installedProgram, true);
                 done.Add("Copied the program to " + installedProgram);
 
-                string config = Path.Combine(MyOverallGlobals.defaultInstallDir, configFile);
-                File.WriteAllLines(config, configLines());
-                done.Add("Wrote the configuration file " + config);
+                File.WriteAllLines(configPath, configLines());
+                done.Add("Wrote the configuration file " + configPath);
 
                 using (RegistryKey key = Registry.LocalMachine.CreateSubKey(uninstallKey))
                 {
@@ -237,15 +241,14 @@ namespace CONNECT_Installer_Server
                 Registry.LocalMachine.DeleteSubKey(uninstallKey, false);
                 done.Add("Removed the registry entry");
 
-                string config = Path.Combine(MyOverallGlobals.defaultInstallDir, configFile);
                 if (MyOverallGlobals.defaultRemovecfg)
                 {
-                    File.Delete(config);
-                    done.Add("Removed the configuration file " + config);
+                    File.Delete(configPath);
+                    done.Add("Removed the configuration file " + configPath);
                 }
                 else
                 {
-                    done.Add("Kept the configuration file " + config);
+                    done.Add("Kept the configuration file " + configPath);
                 }
 
                 if (MyOverallGlobals.defaultPurgeSync && Directory.Exists(MyOverallGlobals.defaultSyncDir))
