@@ -12,14 +12,15 @@ namespace FolderSelect
         public string FileName { get; private set; }
 
         /// <summary>
-        /// True with FileName set when a folder was chosen; false on Cancel.
+        /// True with FileName set when a folder was chosen; false on Cancel or with no folder chosen.
         /// </summary>
         public bool ShowDialog(IntPtr hWndOwner)
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
                 dialog.Description = Title;
-                if (dialog.ShowDialog(Control.FromHandle(hWndOwner)) != DialogResult.OK)
+                if (dialog.ShowDialog(Control.FromHandle(hWndOwner)) != DialogResult.OK
+                    || string.IsNullOrEmpty(dialog.SelectedPath))
                 {
                     return false;
                 }
