@@ -246,8 +246,8 @@ namespace CONNECT_Installer_Server
                     MyOverallGlobals.defaultOrgDir = page.txtOrgDir.Text;
                 }
             }
-            // The Final page shows MyOverallGlobals.strResults, not this returned value.
-            string breturn = Methods.install();
+            // The Final page shows MyOverallGlobals.strResults, not install's returned value.
+            Methods.install();
 
             // Moves to Final and hides every navigation button so the action cannot be repeated
             // from there.
@@ -273,7 +273,7 @@ namespace CONNECT_Installer_Server
             Mouse.OverrideCursor = Cursors.Wait;
 
             // Update collects no page inputs before running.
-            bool breturn = Methods.update();
+            Methods.update();
 
             if (MyWindowGlobals.curPage + 1 <= (MyWindowGlobals.PageOrder.Count() - 1))
             {
@@ -307,7 +307,7 @@ namespace CONNECT_Installer_Server
                     MyOverallGlobals.defaultRemovecfg = page.checkBoxRemovecfg.IsChecked.Value;
                 }
             }
-            bool breturn = Methods.uninstall();
+            Methods.uninstall();
 
             if (MyWindowGlobals.curPage + 1 <= (MyWindowGlobals.PageOrder.Count() - 1))
             {
