@@ -165,7 +165,7 @@ namespace CONNECT_Installer_Server
                 done.Add("Registered version " + MyOverallGlobals.newestVersion);
 
                 WshShell shell = new WshShell();
-                IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(shortcutPath);
+                IWshShortcut shortcut = shell.CreateShortcut(shortcutPath);
                 shortcut.Description = "CONNECT Installer Server";
                 shortcut.TargetPath = installedProgram;
                 shortcut.WorkingDirectory = MyOverallGlobals.defaultInstallDir;
